@@ -16,8 +16,9 @@ public class LookController : MonoBehaviour
     {
         player = GameObject.FindGameObjectWithTag("Player");
 
-        // Replaces the inspector value with the int SettingsMenu stores under the same key.
-        Sensitivity = PlayerPrefs.GetInt("Sensitivity");
+        // Replaces the inspector value with the int SettingsMenu stores under the same key, when one
+        // is stored.
+        Sensitivity = PlayerPrefs.GetInt("Sensitivity", (int)Sensitivity);
         Cursor.lockState = CursorLockMode.Locked;
     }
 

@@ -39,6 +39,7 @@ public class enemyAttack : MonoBehaviour
 
     public void kill()
     {
+        gameObject.GetComponent<enemyDeathManager>().killEnemy(transform.position);
     }
 
     public void reset()

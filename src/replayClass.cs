@@ -55,7 +55,7 @@ public class replayClass : MonoBehaviour
         if (animationStarted == true)
         {
             animationTimer += Time.deltaTime;
-
+            swordPS.Play();
         }
 
 
@@ -79,14 +79,18 @@ public class replayClass : MonoBehaviour
             transform.position = posList[counter];
             transform.eulerAngles = new Vector3(0, rotList[counter].y, 0);
             view.eulerAngles = new Vector3(rotList[counter].x, rotList[counter].y, 0);
-            counter += 1;
-            timer = 0;
-            // The counter has already moved forward, so the push flag read here belongs to the
-            // next sample; the bounds check guards the last one.
-            if (counter < pushList.Count && pushList[counter])//force push
+            // The swing and push flags read here belong to the sample being shown.
+            if (attackList[counter])//sword swing
+            {
+                animationStarted = true;
+                playAnimation();
+            }
+            if (pushList[counter])//force push
             {
                 forcePS.Play();
             }
+            counter += 1;
+            timer = 0;
 
         }
         
