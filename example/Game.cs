@@ -99,16 +99,17 @@ public static class Game
         var enemy = Object.FindObjectOfType<enemyAttack>();
         var aim = enemy.GetComponentInChildren<enemyAimManager>();
         var grapple = Object.FindObjectOfType<grappler>();
+        var camera = Object.FindObjectOfType<Camera>();
         Color cross = grapple.crossHair.color;
         return string.Join(" ", head,
             Word("pos", player.position),
             Word("vel", player.GetComponent<Rigidbody>().velocity),
             Word("yaw", player.eulerAngles.y),
-            Word("pitch", Signed(Object.FindObjectOfType<Camera>().transform.localRotation.eulerAngles.x)),
+            Word("pitch", Signed(camera.transform.localRotation.eulerAngles.x)),
             Word("grounded", controller.GroundCheck()),
             Word("wallRunCamera", controller.wallRunCamera),
             Word("wallHold", controller.wallHold),
-            Word("fov", Object.FindObjectOfType<Camera>().fieldOfView),
+            Word("fov", camera.fieldOfView),
             Word("tilt", player.GetComponent<cameraTilt>().tilt),
             Word("alive", health.playerAlive),
             Word("respawn", health.respawnPoint),

@@ -63,8 +63,9 @@ public static class Scenes
         beacon.AddComponent<MeshRenderer>();
         Host.MakePrefab(beacon);
         var ghost = Make("Ghost", null, Vector3.zero, Vector3.one, 0, "Ghost");
-        ghost.AddComponent<BoxCollider>().isTrigger = true;
-        ghost.GetComponent<BoxCollider>().size = V(1, 0.2f, 1);
+        var ghostCollider = ghost.AddComponent<BoxCollider>();
+        ghostCollider.isTrigger = true;
+        ghostCollider.size = V(1, 0.2f, 1);
         ghost.AddComponent<MeshRenderer>();
         var replay = ghost.AddComponent<replayClass>();
         replay.animator = ghost.AddComponent<Animator>();

@@ -229,7 +229,8 @@ public class JobTests
         Play("level1");
         Near(Scenes.level1Start, player.position);
         Do("W 30", "call currentPlayData.SavePlayer");
-        Vector3 saved = new Vector3(SaveSystem.LoadPlayer().position[0], SaveSystem.LoadPlayer().position[1], SaveSystem.LoadPlayer().position[2]);
+        float[] position = SaveSystem.LoadPlayer().position;
+        Vector3 saved = new Vector3(position[0], position[1], position[2]);
         Assert.True(saved.z > Scenes.level1Start.z + 1);
         Do("call currentPlayData.LoadPlayer");
         Assert.Equal("level1", SceneManager.GetActiveScene().name);
