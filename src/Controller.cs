@@ -295,7 +295,11 @@ public class Controller : MonoBehaviour
         }
         if (rightWallRun == true)
         {
-            
+            if (!addedWallRunForce)
+            {
+                rb.AddForce(transform.forward * 2, ForceMode.Impulse);
+                addedWallRunForce = true;
+            }
 
 
             if (Input.GetKeyDown(KeyCode.Space))
@@ -341,7 +345,7 @@ public class Controller : MonoBehaviour
             rb.useGravity = false;
 
         }
-        else { rb.useGravity = true; hasSetHoverHeight = false; hoverY = transform.position.y; addedWallRunForce = false; addedWallRunForce = false; }
+        else { rb.useGravity = true; hasSetHoverHeight = false; hoverY = transform.position.y; addedWallRunForce = false; addedWallRunForce = false; wallHoldTimer = 0; }
 
         // Landing ends every wall state.
         if (GroundCheck())
@@ -374,7 +378,11 @@ public class Controller : MonoBehaviour
 
     void LateUpdate()
     {
-        transform.position.Set(transform.position.x, hoverY, transform.position.z);
+        // The height is held only on a wall, so a respawn or Q elsewhere keeps the height it moves to.
+        if (wallHold)
+        {
+            transform.position = new Vector3(transform.position.x, hoverY, transform.position.z);
+        }
     }
 
     void Update()

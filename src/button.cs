@@ -22,9 +22,12 @@ public class button : MonoBehaviour
         if (other.gameObject.GetComponent<Rigidbody>())
         {
                 hasStartedMoving = true;
-                // The position is recorded on each touch, so a later touch while moving saves the
-                // position it has already moved to.
-                originalPosition = objectToMove.transform.localPosition;
+                // The position is recorded on the first touch only, so a later touch while moving
+                // keeps the place it started from.
+                if (!hasMovedButton)
+                {
+                    originalPosition = objectToMove.transform.localPosition;
+                }
                 hasMovedButton = true;
         }
     }

@@ -81,6 +81,5 @@ public class cameraTilt : MonoBehaviour
 
     void Update()
     {
-        LateUpdate();
     }
 }

@@ -140,7 +140,6 @@ public class enemyAttack : MonoBehaviour
             
 
             
-            LateUpdate();
         }
         else { animator.SetBool("isCasting", false); }
     }
@@ -222,11 +221,16 @@ public class enemyAttack : MonoBehaviour
         }
         else { lr.positionCount = 0; }
 
-        // The hit lands after the beam shows for 0.1 s, on the object hit at firing time.
+        // The hit lands after the beam shows for 0.1 s, on the object hit at firing time, unless it
+        // has been destroyed since.
         if (lineTimer > 0.1f)
         {
             startLineDraw = false;
             lineTimer = 0;
+            if (whatHit == null)
+            {
+                return;
+            }
             if(whatHit.CompareTag("Player"))
             {
                 whatHit.GetComponent<playerHealth>().killPlayer();

@@ -119,6 +119,10 @@ public class resetScript : MonoBehaviour
         {
             child.position = childrensPositions[counter];
             child.rotation = childrensRotations[counter];
+            if (child.gameObject.GetComponent<Rigidbody>())
+            {
+                child.gameObject.GetComponent<Rigidbody>().velocity = childrensVelocity[counter];
+            }
 
 
             counter += 1;
@@ -145,6 +149,10 @@ public class resetScript : MonoBehaviour
         {
             child.position = checkPointChildrensPositions[counter];
             child.rotation = checkPointChildrensRotations[counter];
+            if (child.gameObject.GetComponent<Rigidbody>())
+            {
+                child.gameObject.GetComponent<Rigidbody>().velocity = checkPointChildrensVelocity[counter];
+            }
 
 
             counter += 1;

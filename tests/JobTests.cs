@@ -66,11 +66,22 @@ public class JobTests
         Play("sandbox", "A 40", "Space", "wait 10");
         Assert.True(Find<Controller>().wallHold);
         Assert.False(body.useGravity);
-        Assert.True(player.GetComponent<cameraTilt>().tilt < -5);
+        Assert.Equal(-3.5f, player.GetComponent<cameraTilt>().tilt, 2);
         Assert.Equal(2, body.velocity.z, 2);
+        float hover = player.position.y;
+        Do("wait 30");
+        Assert.Equal(hover, player.position.y, 3);
         Do("Space");
         Assert.Equal(10, body.velocity.z, 2);
         Assert.Equal(1, body.velocity.x, 2);
+
+        // The right wall pushes forward too, and a later hold gets its full 1.5 s.
+        Play("sandbox", "D 40", "Space", "wait 10");
+        Assert.Equal(2, Find<Controller>().GetWallRunCamera());
+        Assert.Equal(2, body.velocity.z, 2);
+        Do("Space", "wait 90", "D 60", "Space", "wait 80");
+        Assert.True(Find<Controller>().wallHold);
+        Assert.Equal(0, body.velocity.x, 2);
     }
 
     [Fact]
@@ -266,6 +277,8 @@ public class JobTests
         Assert.Null(GameObject.FindGameObjectWithTag("Beacon"));
         Do("Q");
         Assert.Equal(start.y + 3, crate.position.y, 2);
+        Do("wait 10", "Q");
+        Assert.Equal(Vector3.zero, crate.GetComponent<Rigidbody>().velocity);
     }
 
     [Fact]
@@ -298,7 +311,7 @@ public class JobTests
     [Fact]
     public void ButtonMovesPlatformUntilReset()
     {
-        Play("sandbox", "W 120");
+        Play("sandbox", "W 120", "S 120");
         var pad = Find<button>();
         Assert.True(pad.hasStartedMoving);
         Assert.True(pad.objectToMove.transform.position.y > start.y + 0.1f);
