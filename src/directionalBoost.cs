@@ -8,7 +8,7 @@ public class directionalBoost : MonoBehaviour
         
     }
 
-    Controller mm;
+    Controller movement;
     Rigidbody rb;
     public float doubleTapTimer = 0.25f;
     float sDoubleTapTimer = 0.25f;
@@ -27,7 +27,7 @@ public class directionalBoost : MonoBehaviour
     void Awake()
     {
         rb = gameObject.GetComponent<Rigidbody>();
-        mm = gameObject.GetComponent<Controller>();
+        movement = gameObject.GetComponent<Controller>();
     }
 
     /// <summary>
@@ -57,7 +57,7 @@ public class directionalBoost : MonoBehaviour
        
 
         // Boosts only in open air, away from ground and both walls.
-        if (!mm.GroundCheck() && !mm.LeftWallCheck() && !mm.RightWallCheck())
+        if (!movement.GroundCheck() && !movement.LeftWallCheck() && !movement.RightWallCheck())
         {
             if (Input.GetKeyDown(KeyCode.W))
             {
@@ -99,7 +99,7 @@ public class directionalBoost : MonoBehaviour
             }
         }
 
-        if (mm.GroundCheck() || mm.LeftWallCheck() || mm.RightWallCheck())
+        if (movement.GroundCheck() || movement.LeftWallCheck() || movement.RightWallCheck())
         {
             // Resets only once the window has run out or been used.
             if (doubleTapTimer < 0)

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class ghostMaxer : MonoBehaviour
 {
-    replayManager rm;
+    replayManager replayManager;
     List<GameObject> ghostList = new List<GameObject>();
     private int numOfGhosts;
     private bool ghostAdd;
@@ -16,7 +16,7 @@ public class ghostMaxer : MonoBehaviour
 
     void Awake()
     {
-        rm = gameObject.GetComponent<replayManager>();
+        replayManager = gameObject.GetComponent<replayManager>();
         maxGhosts = 5;
     }
 
@@ -28,8 +28,8 @@ public class ghostMaxer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        ghostAdd = rm.getGhostAdd();
-        if(rm.getGhostAdd())
+        ghostAdd = replayManager.getGhostAdd();
+        if(replayManager.getGhostAdd())
         {
             numOfGhosts++;
         }

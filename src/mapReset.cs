@@ -72,13 +72,13 @@ public class mapReset : MonoBehaviour
     void getDefaults()
     {
         
-        GameObject[] liste = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject x in liste)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        foreach (GameObject x in enemies)
         {
             listOfObjects.Add(x);
         }
-        GameObject[] list = GameObject.FindGameObjectsWithTag("Terrain");
-        foreach (GameObject x in list)
+        GameObject[] terrain = GameObject.FindGameObjectsWithTag("Terrain");
+        foreach (GameObject x in terrain)
         {
             listOfObjects.Add(x);
         }

@@ -9,7 +9,7 @@ public class playerHealth : MonoBehaviour
     public bool playerAlive = true;
     GameObject player;
     Controller movement;
-    cameraTilt cc;
+    cameraTilt cameraTilt;
     Rigidbody rb;
     int frameCount = 0;
     public Vector3 respawnPoint;
@@ -21,7 +21,7 @@ public class playerHealth : MonoBehaviour
     {
         player = GameObject.FindGameObjectWithTag("Player");
         movement = gameObject.GetComponent<Controller>();
-        cc = gameObject.GetComponent<cameraTilt>();
+        cameraTilt = gameObject.GetComponent<cameraTilt>();
         rb = gameObject.GetComponent<Rigidbody>();
         resetManager = GameObject.FindGameObjectWithTag("ResetManager");
     }
@@ -64,7 +64,7 @@ public class playerHealth : MonoBehaviour
         player.transform.position = respawnPoint;
         // An impulse equal to minus the current velocity cancels existing momentum, times mass.
         rb.AddForce((rb.velocity) * -1, ForceMode.Impulse);
-        cc.tilt = 0f;
+        cameraTilt.tilt = 0f;
 
         aliveDelay = true;
     }

@@ -14,12 +14,12 @@ public class replayManager : MonoBehaviour
     public List<bool> tempAttackList = new List<bool>();
     public List<bool> tempForcePushList = new List<bool>();
     public GameObject Ghost;
-    private playerHealth playerRespawn;
+    private playerHealth playerHealth;
     public Transform cameraT;
     private bool frameE;
     private bool frameAttack;
     
-    GameObject rm;
+    GameObject resetManager;
 
     public bool QKey;
 
@@ -32,10 +32,10 @@ public class replayManager : MonoBehaviour
     void Awake()
     {
         player = GameObject.FindGameObjectWithTag("Player");
-        playerRespawn = player.GetComponent<playerHealth>();
+        playerHealth = player.GetComponent<playerHealth>();
         cameraT = GameObject.FindGameObjectWithTag("MainCamera").transform;
         transform.eulerAngles = new Vector3(0, 0, 0);
-        rm = GameObject.FindGameObjectWithTag("ResetManager");
+        resetManager = GameObject.FindGameObjectWithTag("ResetManager");
 
     }
 
@@ -87,7 +87,7 @@ public class replayManager : MonoBehaviour
         }
         // Stopping here makes the next Update spawn the ghost, and the player is moved just above
         // this object.
-        if (QKey || playerRespawn.getPlayerDead())
+        if (QKey || playerHealth.getPlayerDead())
         {
             record = false;
             player.transform.position = new Vector3(transform.position.x, transform.position.y + 1.1f, transform.position.z);
@@ -95,7 +95,7 @@ public class replayManager : MonoBehaviour
         }
         if (QKey)
         {
-            rm.GetComponent<mapReset>().resetAllButPlayer();
+            resetManager.GetComponent<mapReset>().resetAllButPlayer();
         }
 
     }
