@@ -345,7 +345,7 @@ public class Controller : MonoBehaviour
             rb.useGravity = false;
 
         }
-        else { rb.useGravity = true; hasSetHoverHeight = false; hoverY = transform.position.y; addedWallRunForce = false; addedWallRunForce = false; wallHoldTimer = 0; }
+        else { rb.useGravity = true; hasSetHoverHeight = false; hoverY = transform.position.y; addedWallRunForce = false; wallHoldTimer = 0; }
 
         // Landing ends every wall state.
         if (GroundCheck())

@@ -46,7 +46,7 @@ public class ghostMaxer : MonoBehaviour
             {
                 ghostList.Add(child.gameObject);
             }
-            Destroy(ghostList[0].gameObject);
+            Destroy(ghostList[0]);
             numOfGhosts--;
         }
 

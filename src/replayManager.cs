@@ -120,14 +120,10 @@ public class replayManager : MonoBehaviour
             tempGhost.transform.localScale = new Vector3(1f,10f,1f);
             replayClass rc = tempGhost.GetComponent<replayClass>();
             // Copies are handed over so clearing the temp lists does not empty the ghost's data.
-            List<Vector3> list = tempList.ConvertAll(obj => (Vector3)obj);
-            List<Vector3> list2 = tempRot.ConvertAll(obj => (Vector3)obj);
-            List<bool> list3 = tempAttackList.ConvertAll(obj => (bool)obj);
-            List<bool> list4 = tempForcePushList.ConvertAll(obj => (bool)obj);
-            rc.posList = list;
-            rc.rotList = list2;
-            rc.attackList = list3;
-            rc.pushList = list4;
+            rc.posList = new List<Vector3>(tempList);
+            rc.rotList = new List<Vector3>(tempRot);
+            rc.attackList = new List<bool>(tempAttackList);
+            rc.pushList = new List<bool>(tempForcePushList);
 
 
 

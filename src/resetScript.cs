@@ -11,7 +11,7 @@ public class resetScript : MonoBehaviour
     public Quaternion myRot;
     public Vector3 myScale;
 
-    //myPosC/myRotC/myScaleC are therfaults used by checkpoints
+    //myPosC/myRotC/myScaleC are the defaults used by checkpoints
     public Vector3 myPosC;
     public Quaternion myRotC;
     public Vector3 myScaleC;
